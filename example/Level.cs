@@ -108,7 +108,7 @@ public static class Level
     /// Enemy kind 1 to 5: EnemyN and PatrolN, a body and a trigger collider, its health bar (hidden),
     /// attack point and ground detection as children. It walks at speed 1 × 3 units/s.
     /// </summary>
-    public static GameObject Enemy(int kind, float x, float y)
+    public static (GameObject enemy, HealthBar bar) Enemy(int kind, float x, float y)
     {
         var enemy = Thing("Enemy" + kind, x, y, "Enemy" + kind);
         enemy.layer = EnemyLayer;
@@ -125,10 +125,10 @@ public static class Level
             ("speed", 1f), ("animator", animator), ("playerLayers", (LayerMask)(1 << PlayerLayer)),
             ("groundDetection", Thing("GroundDetection", 2, -0.6f, parent: enemy.transform).transform),
             ("attackPoint", Thing("AttackPoint", 0.7f, 0, parent: enemy.transform).transform));
-        return enemy;
+        return (enemy, bar);
     }
 
-    static Type Script(string name) => typeof(Enemy).Assembly.GetType(name);
+    public static Type Script(string name) => typeof(Enemy).Assembly.GetType(name);
 
     /// <summary>An "Invisible" marker that turns an enemy whose ground detection passes under it.</summary>
     public static GameObject Marker(float x, float y)

@@ -16,7 +16,7 @@ var label = Level.Label("CoinLabel");
 Level.Coin(2, 0, player.gameObject, label);
 Level.Coin(4, 0, player.gameObject, label);
 Level.Spikes(6, -0.6f, player.gameObject);
-var enemy = Level.Enemy(1, 13, 0);
+var (enemy, enemyHealth) = Level.Enemy(1, 13, 0);
 Level.Inspect(enemy.GetComponent<Patrol>(), ("speed", 0.5f));
 Level.Marker(17, 1.5f);
 Level.Marker(4, 1.5f);
@@ -38,7 +38,6 @@ for (var strike = 6f; strike < 8.5f; strike += 0.6f)
 }
 
 var playerHealth = player.GetComponent<CharacterHealth>().healthBar;
-var enemyHealth = enemy.GetComponent<Enemy>().healthBar;
 var watches = new Dictionary<string, Func<object>>
 {
     ["coin label"] = () => label.text,

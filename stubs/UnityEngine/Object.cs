@@ -86,6 +86,8 @@ namespace UnityEngine
         /// <summary>The first component of that type or a derived one.</summary>
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
+        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
+
         public void SetActive(bool value)
         {
             if (destroyed)
