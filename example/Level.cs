@@ -128,7 +128,7 @@ public static class Level
         return (enemy, bar);
     }
 
-    public static Type Script(string name) => typeof(Enemy).Assembly.GetType(name);
+    static Type Script(string name) => typeof(Enemy).Assembly.GetType(name);
 
     /// <summary>An "Invisible" marker that turns an enemy whose ground detection passes under it.</summary>
     public static GameObject Marker(float x, float y)

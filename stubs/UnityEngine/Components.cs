@@ -19,15 +19,17 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public Dictionary<string, bool> Bools { get; } = new Dictionary<string, bool>();
-        public Dictionary<string, float> Floats { get; } = new Dictionary<string, float>();
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+
+        /// <summary>Each trigger set, in order.</summary>
         public List<string> Triggers { get; } = new List<string>();
         public string State { get; private set; }
 
-        public void SetBool(string name, bool value) => Bools[name] = value;
-        public bool GetBool(string name) => Bools.GetValueOrDefault(name);
-        public void SetFloat(string name, float value) => Floats[name] = value;
-        public float GetFloat(string name) => Floats.GetValueOrDefault(name);
+        public void SetBool(string name, bool value) => bools[name] = value;
+        public bool GetBool(string name) => bools.GetValueOrDefault(name);
+        public void SetFloat(string name, float value) => floats[name] = value;
+        public float GetFloat(string name) => floats.GetValueOrDefault(name);
         public void SetTrigger(string name) => Triggers.Add(name);
         public void Play(string stateName) => State = stateName;
     }

@@ -6,7 +6,7 @@ namespace UnityEngine
     public class Transform : Component
     {
         public Vector3 localPosition { get; set; }
-        public Quaternion localRotation { get; set; } = Quaternion.identity;
+        internal Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = new Vector3(1, 1, 1);
 
         /// <summary>A child follows its parent's position, rotation and scale.</summary>
