@@ -57,20 +57,26 @@ namespace UnityEngine
             }
         }
 
-        float Reach(Vector2 axis) =>
-            MathF.Abs(Vector2.Dot(axes.u, axis)) * size.x / 2 + MathF.Abs(Vector2.Dot(axes.v, axis)) * size.y / 2;
+        float Reach(Vector2 axis)
+        {
+            var (u, v) = axes;
+            return MathF.Abs(Vector2.Dot(u, axis)) * size.x / 2 + MathF.Abs(Vector2.Dot(v, axis)) * size.y / 2;
+        }
 
         internal bool Overlaps(BoxCollider2D other)
         {
             var between = other.center - center;
-            return new[] { axes.u, axes.v, other.axes.u, other.axes.v }
+            var (u, v) = axes;
+            var (otherU, otherV) = other.axes;
+            return new[] { u, v, otherU, otherV }
                 .All(axis => MathF.Abs(Vector2.Dot(between, axis)) <= Reach(axis) + other.Reach(axis));
         }
 
         internal bool Touches(Vector2 point, float radius)
         {
             var local = point - center;
-            float u = Vector2.Dot(local, axes.u), v = Vector2.Dot(local, axes.v);
+            var axis = axes;
+            float u = Vector2.Dot(local, axis.u), v = Vector2.Dot(local, axis.v);
             var nearest = new Vector2(u - Math.Clamp(u, -size.x / 2, size.x / 2), v - Math.Clamp(v, -size.y / 2, size.y / 2));
             return nearest.magnitude <= radius;
         }
@@ -82,7 +88,8 @@ namespace UnityEngine
             float near = float.NegativeInfinity, far = float.PositiveInfinity;
             normal = direction * -1;
             distance = 0;
-            foreach (var (axis, half) in new[] { (axes.u, size.x / 2), (axes.v, size.y / 2) })
+            var (u, v) = axes;
+            foreach (var (axis, half) in new[] { (u, size.x / 2), (v, size.y / 2) })
             {
                 float o = Vector2.Dot(local, axis), d = Vector2.Dot(direction, axis);
                 if (MathF.Abs(d) < 1e-9f)
