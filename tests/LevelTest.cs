@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -6,11 +5,9 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>Each test starts from an empty engine and builds only the parts its job needs.</summary>
-public abstract class LevelTest : IDisposable
+public abstract class LevelTest
 {
     protected LevelTest() => Engine.Reset();
-
-    public void Dispose() => Engine.Reset();
 
     protected static string[] Clips(SoundEffectsManager sound) => sound.SFX.Played.Select(c => c.name).ToArray();
 }

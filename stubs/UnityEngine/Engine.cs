@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly Dictionary<Object, double> dueDestroys = new Dictionary<Object, double>();
+        static readonly Dictionary<GameObject, double> dueDestroys = new Dictionary<GameObject, double>();
         internal static double time;
         internal static int activeScene;
         internal static int? sceneToLoad;
@@ -48,7 +48,7 @@ namespace UnityEngine
             foreach (var (obj, due) in dueDestroys.ToList().Where(d => d.Value <= time + slack))
             {
                 dueDestroys.Remove(obj);
-                DestroyNow((GameObject)obj);
+                DestroyNow(obj);
             }
             if (sceneToLoad is int index)
             {
@@ -112,7 +112,7 @@ namespace UnityEngine
                     behaviour.Send(message, args);
         }
 
-        internal static void RequestDestroy(Object obj, float delay)
+        internal static void RequestDestroy(GameObject obj, float delay)
         {
             if (obj == null)
                 return;

@@ -27,7 +27,7 @@ namespace UnityEngine
         public override int GetHashCode() => id;
 
         /// <summary>Takes effect at the end of the frame t seconds from now; the earliest request wins.</summary>
-        public static void Destroy(Object obj, float t = 0f) => Engine.RequestDestroy(obj, t);
+        public static void Destroy(Object obj, float t = 0f) => Engine.RequestDestroy((GameObject)obj, t);
 
         public static void DontDestroyOnLoad(Object obj) => ((GameObject)obj).dontDestroyOnLoad = true;
 
