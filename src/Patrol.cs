@@ -71,7 +71,9 @@ public class Patrol : MonoBehaviour
             transform.Translate(Vector2.right * speed * 3 * Time.deltaTime);
         }
 
-        Vector2 velocity = rb.velocity;
+        // Translate leaves the body's velocity at zero, so while walking the walk speed stands in
+        // for it.
+        Vector2 velocity = canMove ? Vector2.right * speed * 3 : rb.velocity;
 
         animator.SetFloat("Speed", velocity.magnitude);
 

@@ -76,7 +76,9 @@ public class Patrol4 : MonoBehaviour
             // moves the enemy left.
             transform.Translate(Vector2.right * speed * 3f * Time.deltaTime);
         }
-        Vector2 velocity = rb.velocity;
+        // Translate leaves the body's velocity at zero, so while walking the walk speed stands in
+        // for it.
+        Vector2 velocity = canMove ? Vector2.right * speed * 3f : rb.velocity;
 
         animator.SetFloat("Speed", velocity.magnitude);
 

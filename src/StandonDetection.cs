@@ -15,12 +15,12 @@ public class StandonDetection : MonoBehaviour
     {
         RaycastHit2D hit = Physics2D.Raycast(detectionPoint.position, Vector2.up, 0.5f);
 
-        if (hit.collider != null && hit.collider.CompareTag("Player"))
+        if (bridge != null && hit.collider != null && hit.collider.CompareTag("Player"))
         {
             // Switching to Dynamic lets gravity drop the bridge.
             bridge.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
-            // Runs every frame the player stands here; the bridge is gone about 2 s after the
-            // first contact.
+            // Runs every frame the player stands here while the bridge stands; the bridge is gone
+            // about 2 s after the first contact.
             Destroy(bridge, 2.0f);    
         }
     }
