@@ -45,9 +45,9 @@ public class Patrol : MonoBehaviour
 
     void Attack()
     {
-        Collider2D[] hitPlayer = Physics2D.OverlapCircleAll(attackPoint.position, attackRange, playerLayers);
+        Collider2D[] hitPlayers = Physics2D.OverlapCircleAll(attackPoint.position, attackRange, playerLayers);
 
-        foreach (Collider2D player in hitPlayer)
+        foreach (Collider2D player in hitPlayers)
         {
             // Every collider found on playerLayers must carry a CharacterHealth.
             player.GetComponent<CharacterHealth>().TakeDamage(attackDamage);
